@@ -8,7 +8,7 @@ using Xunit;
 
 namespace PrototyperMenuRCL.Tests;
 
-// Jobs 2 and 3: show a menu, press its buttons.
+// Jobs 2, 3 and 10: show a menu, press its buttons, and the host serves where they go.
 public class MenuTests : MenuTestContext
 {
     private string Click(string set, string title)
@@ -53,5 +53,15 @@ public class MenuTests : MenuTestContext
         }
         Assert.Equal("http://localhost/Index/7", Click("Main menu", "Home"));
         Assert.Equal("http://localhost/Index/7", Click("Main menu", "Web"));
+    }
+
+    [Fact]
+    public void HostServesMenuAndComponentAddresses()
+    {
+        Assert.Equal("User menu", Render<Host.Pages.SPA>(p => p.Add(c => c.Target, "Menu;User menu")).Find("h1").TextContent);
+        Assert.Equal("Infrastructure", Render<Host.Pages.SPA>(p => p.Add(c => c.Target, "Comp;PrototyperMenuRCL|Components|Infrastructure")).Find("h3").TextContent);
+        Assert.Equal("Menu sets", Render<Host.Pages.SPA>(p => p.Add(c => c.Target, "Comp;PrototyperMenuRCL/Components/MenuSetList")).Find("h4").TextContent);
+        Assert.Equal("No component found for PrototyperThemeRCL|Components|ThemeSetList",
+            Render<Host.Pages.SPA>(p => p.Add(c => c.Target, "Comp;PrototyperThemeRCL|Components|ThemeSetList")).Find("p").TextContent);
     }
 }
