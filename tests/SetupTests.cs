@@ -1,4 +1,5 @@
 using Bunit;
+using Microsoft.EntityFrameworkCore;
 using PrototyperMenuRCL.Classes;
 using PrototyperMenuRCL.Models;
 using Xunit;
@@ -18,6 +19,7 @@ public class SetupTests : MenuTestContext
         Assert.Equal(new[] { "Admin menu", "Developer menu", "Main menu", "User menu" }, db.Sets.OrderBy(s => s.Name).Select(s => s.Name));
         Assert.Equal(4, db.Rows.Count(r => r.Name == "Common items"));
         Assert.Equal(9, db.Buttons.Count());
+        Assert.Equal(3, db.Buttons.Single(b => b.Name == "Developer menu").Position);
         var build = db.Buttons.Single(b => b.Name == "Build menus");
         Assert.Equal(("Comp", "Menu set list", "PrototyperMenuRCL\\Components\\MenuSetList.razor", "Concepts/Menu.png"),
             (build.ActionToTakeID, build.ActionDetail, build.ActionPath, build.ImagePath));
@@ -40,6 +42,17 @@ public class SetupTests : MenuTestContext
             Assert.Equal(4, db.Sets.Count());
             Assert.DoesNotContain(db.Sets, s => s.Name == "Extra");
         }
+    }
+
+    [Theory]
+    [InlineData("DROP TABLE Buttons; DROP TABLE Rows; DROP TABLE Sets;", "no such table: Sets")]
+    [InlineData("DROP TABLE Buttons; DROP TABLE Rows; DELETE FROM Sets;", "no such table: Rows")]
+    public void FailedSetupShowsTheErrorAndNotCompletion(string damage, string error)
+    {
+        using (var db = Db()) db.Database.ExecuteSqlRaw(damage);
+        string page = Initialise("false");
+        Assert.Contains(error, page);
+        Assert.DoesNotContain("Complete!", page);
     }
 
     [Fact]

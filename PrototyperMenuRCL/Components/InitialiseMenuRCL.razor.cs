@@ -47,14 +47,15 @@ namespace PrototyperMenuRCL.Components
                 if (lookUps.Count == 0)
                 {
                     SeedAction();
-                    SeedMenuSet();
+                    // SeedMenuSet has already put its error text in Message.
+                    if (!SeedMenuSet()) return;
                 }
             }
             catch (Exception ex)
             {
-                if (ex.Message != "Hello")  // just to silence a compiler warning about unused variable
-                {
-                }
+                // The error text replaces Message, and completion is not reported.
+                Message = ex.Message;
+                return;
             }
 
             Message2 = "Complete!  You can now remove the reference to 'InitialiseMenuRCL'";
@@ -105,7 +106,7 @@ namespace PrototyperMenuRCL.Components
                 // SeedAction.
                 Utilities.GetOrCreateButton(SetRowID, 1, "User menu", "Menu", "User menu", "", "Typical functions for users", "People/User.png");
                 Utilities.GetOrCreateButton(SetRowID, 2, "Admin menu", "Menu", "Admin menu", "", "For people who look after master data", "People/Administrator.png");
-                Utilities.GetOrCreateButton(SetRowID, 2, "Developer menu", "Menu", "Developer menu", "", "For people involved in design and development", "People/Developer.png");
+                Utilities.GetOrCreateButton(SetRowID, 3, "Developer menu", "Menu", "Developer menu", "", "For people involved in design and development", "People/Developer.png");
 
                 // Menu set 2
                 SetRowID = Utilities.GetOrCreateRow(UserMenu, 1, "Common items");
