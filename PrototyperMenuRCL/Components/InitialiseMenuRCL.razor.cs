@@ -84,21 +84,15 @@ namespace PrototyperMenuRCL.Components
         {
             try
             {
-                int SetID;
                 int SetRowID;
 
                 Classes.Utilities Utilities = new Classes.Utilities();
 
                 // Make sure the sets are available
-                SetID = Utilities.GetOrCreateSet("Main menu", 5, 10);
-                // Each set ID is copied out because SetID is overwritten by the next call.
-                int MainMenu = SetID;
-                SetID = Utilities.GetOrCreateSet("User menu", 5, 20);
-                int UserMenu = SetID;
-                SetID = Utilities.GetOrCreateSet("Admin menu", 5, 30);
-                int AdminMenu = SetID;
-                SetID = Utilities.GetOrCreateSet("Developer menu", 5, 30);
-                int DevMenu = SetID;
+                int MainMenu = Utilities.GetOrCreateSet("Main menu", 5, 10);
+                int UserMenu = Utilities.GetOrCreateSet("User menu", 5, 20);
+                int AdminMenu = Utilities.GetOrCreateSet("Admin menu", 5, 30);
+                int DevMenu = Utilities.GetOrCreateSet("Developer menu", 5, 30);
 
                 // Menu set 1
                 SetRowID = Utilities.GetOrCreateRow(MainMenu, 1, "Common items");
