@@ -62,13 +62,11 @@ namespace PrototyperMenuRCL.Components
 
         private RenderFragment GetRenderFragment(Type type)
         {
-            RenderFragment renderFragment = new RenderFragment(renderTreeBuilder =>
+            return renderTreeBuilder =>
             {
                 renderTreeBuilder.OpenComponent(0, type);
                 renderTreeBuilder.CloseComponent();
-            });
-
-            return renderFragment;
+            };
         }
     }
 }
