@@ -8,7 +8,7 @@ using static PrototyperMenuRCL.Tests.MaintenanceTests;
 
 namespace PrototyperMenuRCL.Tests;
 
-// Job 8: the buttons of a row, and what Menu then shows.
+// The buttons of a row, and what Menu then shows.
 public class ButtonListTests : MenuTestContext
 {
     private IRenderedComponent<ButtonList> RenderMainRow()

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace PrototyperMenuRCL.Tests;
 
-// Jobs 4 to 7: the tabbed form, action types, menu sets and their rows.
+// The tabbed form, action types, menu sets and their rows.
 public class MaintenanceTests : MenuTestContext
 {
     internal static void ClickOn<T>(IRenderedComponent<T> cut, string rowText, string button) where T : IComponent =>

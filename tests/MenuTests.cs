@@ -8,7 +8,7 @@ using Xunit;
 
 namespace PrototyperMenuRCL.Tests;
 
-// Jobs 2, 3 and 10: show a menu, press its buttons, and the host serves where they go.
+// Show a menu, press its buttons, and the host serves where they go.
 public class MenuTests : MenuTestContext
 {
     private string Click(string set, string title)

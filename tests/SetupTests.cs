@@ -6,7 +6,7 @@ using Xunit;
 
 namespace PrototyperMenuRCL.Tests;
 
-// Job 1 (setup) and the rules underneath it.
+// Setup and the rules underneath it.
 public class SetupTests : MenuTestContext
 {
     [Fact]
